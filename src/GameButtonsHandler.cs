@@ -100,6 +100,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			Analytics.Flurry.Instance.LogEvent("SfxMenu", new Dictionary<string,string>(){
 				{ "sSound", m_sObjectName }});
 			_obj.GetComponent<Button3D>().OnToggle();
+			PlayerData.playerData.setSfxState();
 			break;
 			
 		case "MusicButton":
@@ -107,6 +108,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			Analytics.Flurry.Instance.LogEvent("SfxMenu", new Dictionary<string,string>(){
 				{ "sMusic", m_sObjectName }});
 			_obj.GetComponent<Button3D>().OnToggle();
+			PlayerData.playerData.setMusicState();
 			break;
 		case "PauseButton":
 			//Flurry

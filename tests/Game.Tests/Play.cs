@@ -31,15 +31,38 @@ static class Play
 
 	public static void Touch(EventType type, Vector3 at) { EngineLoop.Frame(type, at); }
 
-	/// <summary>A swipe across the object, left to right.</summary>
+	/// <summary>A swipe across the object, left to right, following it as it moves.</summary>
 	public static void Swipe(GameObject go)
 	{
-		Vector3 p = OnScreen(go);
-		Touch(EventType.MouseDown, p - new Vector3(30, 0));
-		Touch(EventType.MouseDrag, p - new Vector3(10, 0));
-		Touch(EventType.MouseDrag, p);
-		Touch(EventType.MouseUp, p);
+		Touch(EventType.MouseDown, OnScreen(go) - new Vector3(40, 0));
+		Touch(EventType.MouseDrag, OnScreen(go) - new Vector3(20, 0));
+		Touch(EventType.MouseDrag, OnScreen(go));
+		Touch(EventType.MouseUp, OnScreen(go));
 	}
+
+	/// <summary>The level as Level1 opens it: the level stored in PlayerData, then the scene, started.</summary>
+	public static GameWorld Level(int level = 1, int diffuser = 0)
+	{
+		Menu();
+		PlayerData.playerData.SetLevel(level);
+		PlayerData.playerData.SetBombDiffuser(diffuser);
+		Application.LoadLevel("BasicLevel_001");
+		EngineLoop.Frame();
+		EngineLoop.Frame();
+		return GameWorld.instance;
+	}
+
+	/// <summary>A fruit from its pool (or a copy of a prefab), held still at x, y.</summary>
+	public static Fruit Place(GameObject go, float x, float y)
+	{
+		EngineLoop.Frame();
+		Fruit fruit = go.GetComponent<Fruit>();
+		fruit.SetPosition(new Vector3(x, y, 0));
+		go.GetComponent<Rigidbody>().isKinematic = true;
+		return fruit;
+	}
+
+	public static Fruit Place(string pool, float x, float y) { return Place(PoolManager.Spawn(pool), x, y); }
 
 	public static void Click(GameObject go)
 	{

@@ -131,6 +131,7 @@ public class PlayTests
 		world.SendMessage("AddBomb");
 		Fruit bomb = Play.Place(Play.Find("Bomb(Clone)"), 0, 0);
 		Play.Swipe(bomb.gameObject);
+		Play.Swipe(bomb.gameObject);
 		Assert.Equal(3, world.bombDiffuserNum);
 		Assert.False(world.bombDiffuserChildList[3].activeSelf);
 		Assert.True(world.bombDiffuserChildList[2].activeSelf);

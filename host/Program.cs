@@ -29,7 +29,7 @@ public static class Program
 					case "key": EngineLoop.Frame(key: Enum.Parse<KeyCode>(word[1])); break;
 					case "wait": Wait(Number(word[1])); break;
 					case "show": Show(Console.Out); break;
-					case "quit": return 0;
+					case "quit": EngineLoop.QuitRequested = true; break;
 					default: Console.WriteLine(Usage); break;
 				}
 			}
@@ -38,6 +38,7 @@ public static class Program
 				Console.WriteLine(Usage);
 			}
 		}
+		PlayerPrefs.Save();
 		return 0;
 	}
 

@@ -40,7 +40,7 @@ namespace UnityEngine
 		public EventType type;
 	}
 
-	/// <summary>Saved settings; Save writes them to the file the host names, which the next start reads.</summary>
+	/// <summary>Saved settings; Save, Application.Quit and the host's end write them to the file the host names, which the next start reads.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -109,6 +109,7 @@ namespace UnityEngine
 		{
 			EngineLoop.Output.WriteLine("Quit");
 			EngineLoop.QuitRequested = true;
+			PlayerPrefs.Save();
 		}
 	}
 

@@ -87,9 +87,10 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void StoreLocksFollowUnlocksAndAKnifeClickSwitchesTheTrail()
+	public void StoreLocksFollowUnlocksAndAKnifeClickSwitchesTheTrailAndIsKeptAfterTheProgramEnds()
 	{
-		Play.Menu();
+		string prefs = Play.NewPrefs();
+		Play.Menu(prefs);
 		OpenStore();
 		Assert.NotNull(Play.Find("DiffuserLock"));
 		Assert.NotNull(Play.Find("KnifeLock"));
@@ -104,9 +105,15 @@ public class MenuTests
 		Assert.True(knife.transform.GetChild(1).gameObject.activeSelf);
 		Assert.False(knife.transform.GetChild(0).gameObject.activeSelf);
 
+		Play.Key();
+		Play.Key();
+		Assert.Contains("Quit", Play.Log.ToString());
+		Play.Menu(prefs);
+		Assert.Equal("Knife_Real", PlayerPrefs.GetString("SelectedKnife"));
+		Assert.True(GameObject.FindGameObjectWithTag("Knife").transform.GetChild(1).gameObject.activeSelf);
+
 		PlayerPrefs.SetInt("diffuserActive", 1);
 		PlayerPrefs.SetInt("knifeActive", 1);
-		Play.Key();
 		OpenStore();
 		Assert.Null(Play.Find("DiffuserLock"));
 		Assert.Null(Play.Find("KnifeLock"));

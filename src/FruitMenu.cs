@@ -88,7 +88,7 @@ public class FruitMenu : MonoBehaviour {
 			sliceAudio.Play();
 		}
 
-		m_bSliced = false;
+		m_bSliced = true;
 
 		// used to detect missing
 		gameObject.layer = child1.gameObject.layer;

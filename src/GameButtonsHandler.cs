@@ -226,9 +226,9 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			{
 				return;
 			}
+			_obj.GetComponent<Button3D>().ChangeToOffTexture();	
 			if(PlayerData.playerData.sfxState == true)
 			{
-				_obj.GetComponent<Button3D>().ChangeToOffTexture();	
 				buttontAudio.Play();
 			}	
 			// Presses while the power-up is running are ignored, so the 4 second timer is never

@@ -27,7 +27,7 @@ public class WallMark : MonoBehaviour
 		// 20 s.
 		if(m_fElapsedTime * 0.15f > 0.5f)
 		{
-			m_cColor.a = Mathf.Lerp(1.0f, 0.0f, m_fElapsedTime * 0.15f);
+			m_cColor.a = Mathf.Lerp(1.0f, 0.0f, (m_fElapsedTime * 0.15f - 0.5f) * 2.0f);
 			
 			GetComponent<Renderer>().material.SetColor("_Color", m_cColor);
 		}

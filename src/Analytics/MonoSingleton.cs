@@ -15,8 +15,8 @@ namespace Analytics
         {
             get
             {
-                // Once any instance is destroyed, this returns null for the rest of the run,
-                // because nothing resets the flag.
+                // Once the application quits, this returns null, so no new instance is made
+                // while the objects are torn down.
                 if (s_IsDestroyed)
                 {
                     return null;
@@ -39,11 +39,16 @@ namespace Analytics
 
         protected virtual void OnDestroy()
         {
-            if (s_Instance)
+            // Only the instance in use is forgotten; a duplicate's destruction leaves it alone.
+            if (s_Instance == this)
             {
                 Destroy(s_Instance);
+                s_Instance = null;
             }
-            s_Instance = null;
+        }
+
+        protected virtual void OnApplicationQuit()
+        {
             s_IsDestroyed = true;
         }
     }

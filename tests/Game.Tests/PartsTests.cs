@@ -111,10 +111,15 @@ public class PartsTests
 		Assert.True(player);
 		Assert.Same(flurry, Analytics.Flurry.Instance);
 
-		Probe probe = Probe.Instance;
-		Assert.NotNull(probe);
-		Object.Destroy(probe.gameObject);
+		Probe probe = new GameObject("Placed").AddComponent<Probe>();
+		Assert.Same(probe, Probe.Instance);
+		Object.Destroy(new GameObject("Duplicate").AddComponent<Probe>().gameObject);
 		EngineLoop.Frame();
-		Assert.Null(Probe.Instance);
+		Assert.True(probe);
+		Assert.Same(probe, Probe.Instance);
+		Application.LoadLevel("MainMenu");
+		EngineLoop.Frame();
+		Assert.False(probe);
+		Assert.True(Probe.Instance);
 	}
 }

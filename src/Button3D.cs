@@ -19,7 +19,7 @@ public class Button3D : MonoBehaviour
 	
 	private float speed;
 	private Transform myTransform;
-	private float delataTime;
+	private float deltaTime;
 	
 	//button functionality
 	public bool IsButton;
@@ -89,10 +89,10 @@ public class Button3D : MonoBehaviour
 	{
 		if(rotateAround)
 		{
-			delataTime=Time.deltaTime;
+			deltaTime=Time.deltaTime;
 			// The speed is scaled by frame time, so rotation is per second. For example,
 			// rotationSpeed 10 and X 9 gives 90 degrees per second about X.
-			speed=rotationSpeed*delataTime;
+			speed=rotationSpeed*deltaTime;
 			myTransform.Rotate(X*speed, Y*speed, Z*speed);
 		}
 	}

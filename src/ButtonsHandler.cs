@@ -26,7 +26,7 @@ public class ButtonsHandler : ButtonClickProcessor
 	private AudioSource musicAudio;
 	
 	public AudioClip buttonSound;
-	AudioSource buttontAudio;
+	AudioSource buttonAudio;
 
 	
 	void Awake()
@@ -49,10 +49,10 @@ public class ButtonsHandler : ButtonClickProcessor
 		musicAudio.loop=true;
 		musicAudio.clip=musicBg;
 
-		buttontAudio=gameObject.AddComponent<AudioSource>();
-		buttontAudio.volume=1f;
-		buttontAudio.loop=false;
-		buttontAudio.clip=buttonSound;
+		buttonAudio=gameObject.AddComponent<AudioSource>();
+		buttonAudio.volume=1f;
+		buttonAudio.loop=false;
+		buttonAudio.clip=buttonSound;
 		
 		// Music starts only if the saved setting allows it; the button sound is played per click
 		// instead.
@@ -127,7 +127,7 @@ public class ButtonsHandler : ButtonClickProcessor
 			PlayerData.playerData.setSfxState();
 			if (PlayerData.playerData.sfxState)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 					
 			break;
@@ -145,7 +145,7 @@ public class ButtonsHandler : ButtonClickProcessor
 			}
 			if (PlayerData.playerData.sfxState)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			break;
 			
@@ -209,7 +209,7 @@ public class ButtonsHandler : ButtonClickProcessor
 			
 			if (PlayerData.playerData.sfxState)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			break;
 			

@@ -18,7 +18,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 	public AudioClip musicBg;
 	AudioSource musicAudio;
 	public AudioClip buttonSound;
-	AudioSource buttontAudio;
+	AudioSource buttonAudio;
 	public GameObject powerUpObject;
 	public bool resetGavityForAllObject;
     public bool powerUpButtonClicked;
@@ -41,10 +41,10 @@ public class GameButtonsHandler : ButtonClickProcessor {
 		musicAudio.volume = 0.9f;
 		musicAudio.loop = true;
 		musicAudio.clip = musicBg;
-		buttontAudio = gameObject.AddComponent<AudioSource>();
-		buttontAudio.volume = 1.0f;
-		buttontAudio.loop = false;
-		buttontAudio.clip = buttonSound;
+		buttonAudio = gameObject.AddComponent<AudioSource>();
+		buttonAudio.volume = 1.0f;
+		buttonAudio.loop = false;
+		buttonAudio.clip = buttonSound;
 		// The music starts only if the saved music setting is on; pause, resume and Escape check
 		// the same flag again.
 		if(PlayerData.playerData.musicState)//sets music properly in transition after level loads
@@ -122,7 +122,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			
 			break;
@@ -138,7 +138,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			}
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}	
 			break;
 		case "PauseReplay":
@@ -151,7 +151,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			Application.LoadLevel(Application.loadedLevelName);
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			break;
 		case "Restart":
@@ -187,7 +187,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 				"&redirect_uri=https://www.facebook.com/");
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			break;
 		case "TwScore":
@@ -201,7 +201,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 				ScoreManager.levelScore + "%20Check%20it%20out%20:%20https://play.google.com/store/apps/details?id=com.ixvevia.fruit");
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			break;
 		case "PauseExit":
@@ -212,7 +212,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			PlayerData.playerData.SetBombDiffuser(0);
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}
 			ShowMainMenu();
 			break;
@@ -229,7 +229,7 @@ public class GameButtonsHandler : ButtonClickProcessor {
 			_obj.GetComponent<Button3D>().ChangeToOffTexture();	
 			if(PlayerData.playerData.sfxState == true)
 			{
-				buttontAudio.Play();
+				buttonAudio.Play();
 			}	
 			// Presses while the power-up is running are ignored, so the 4 second timer is never
 			// stacked.

@@ -16,9 +16,9 @@ public class StoreHandler : MonoBehaviour
 	void Start ()
 	{
 		// A zero or unset flag keeps the bomb defuser locked and unclickable.
-		int num = PlayerPrefs.GetInt("diffuserActive");
+		int diffuserActive = PlayerPrefs.GetInt("diffuserActive");
 		
-		if(num == 0)
+		if(diffuserActive == 0)
 		{
 			bombDLock.SetActive(true);
 			bombD.GetComponent<FruitMenu>().noCollsion = true;
@@ -30,9 +30,9 @@ public class StoreHandler : MonoBehaviour
 		}
 		
 		
-		int num1 = PlayerPrefs.GetInt("knifeActive");
+		int knifeActive = PlayerPrefs.GetInt("knifeActive");
 		
-		if(num1 == 0)
+		if(knifeActive == 0)
 		{
 			knifeLock.SetActive(true);
 		}

@@ -407,7 +407,7 @@ public class Fruit : MonoBehaviour {
 			child1.SendMessageUpwards("Activate");
 			child2.SendMessageUpwards("Activate");
 
-			GameObject particleEffect	=	(GameObject) Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
+			Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
 		} else if(m_bIsJack)
 		{
 			if(PlayerData.playerData.sfxState)
@@ -432,7 +432,7 @@ public class Fruit : MonoBehaviour {
 			// Each Jack hit adds 10 points; it does not set m_bSliced to end the hits.
 			m_rScoreManager.AddScore(10);
 
-			GameObject particleEffect	=	(GameObject) Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
+			Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
 			
 			JackFade.jackFade.startFade(transform.position);
 		}
@@ -490,7 +490,7 @@ public class Fruit : MonoBehaviour {
 		child3.SendMessageUpwards("Activate");
 		child4.SendMessageUpwards("Activate");
 
-		GameObject particleEffect	=	(GameObject) Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
+		Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
 	}
 	
 	void ResetTime()

@@ -112,7 +112,7 @@ public class FruitMenu : MonoBehaviour {
 		child1.SendMessageUpwards("Activate");
 		child2.SendMessageUpwards("Activate");
 
-		GameObject particleEffect	=	(GameObject) Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
+		Instantiate(splashEffectPrefab, myTransform.position, Quaternion.identity);
 
 		GameObject.FindGameObjectWithTag ("InputHandler").SendMessageUpwards ("OnButtonClicked", gameObject);
 	}

@@ -242,7 +242,7 @@ public class GameWorld : MonoBehaviour
 			// Index 14 is never spawned through AddFruit.
 			if (m_nFruitType[i] != 14)
 			{
-				bool val = AddFruit(m_nFruitType[i]);
+				AddFruit(m_nFruitType[i]);
 			}
 		}
 		
@@ -254,7 +254,7 @@ public class GameWorld : MonoBehaviour
 		
 		// Bomb chance grows with the level: 9% at level 1 and 45% at level 5, with no bombs once
 		// the jack has been added.
-		if( Random.Range (0.0f,1.0f) < 0.09f * m_Level * 1.0f && !jackAdded)
+		if( Random.Range (0.0f,1.0f) < 0.09f * m_Level && !jackAdded)
 		{
 			AddBomb();
 		}
@@ -275,7 +275,7 @@ public class GameWorld : MonoBehaviour
 			m_Fruit.m_bIsChilli = true;
 			m_Fruit.Initialize();
 	
-			if( (float)Random.Range(0.0f,1.0f) < 0.5f)
+			if( Random.Range(0.0f,1.0f) < 0.5f)
 			{
 			GameObject m_extraChilli = (GameObject)Instantiate(m_ChilliPrefab);
 			Fruit m_extraFruit = m_extraChilli.GetComponent("Fruit") as Fruit;

@@ -51,7 +51,7 @@ public class JackFade : MonoBehaviour {
     {
         // Requests arriving during either phase are dropped, so the marker never moves mid-fade.
         if (!fadeOut && !fadeIn) {
-            this.transform.position = new Vector3(pos.x, pos.y , pos.z);
+            this.transform.position = pos;
             fadeIn = true;
         }
     }

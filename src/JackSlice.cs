@@ -29,11 +29,11 @@ public class JackSlice : MonoBehaviour {
 			// frame rate.
 			if (changeRotation)
 			{
-				transform.Rotate(0,0,(float)Random.Range(1,10));
+				transform.Rotate(0,0,Random.Range(1,10));
 			}
 			else
 			{
-				transform.Rotate(Vector3.forward, (float)Random.Range(1,10));
+				transform.Rotate(Vector3.forward, Random.Range(1,10));
 			}
 		}
 	}

@@ -154,9 +154,6 @@ public class Knife : MonoBehaviour
 	                    {
 							FruitMenu _fruit = rh.collider.gameObject.GetComponent<FruitMenu>();
 							_fruit.SliceFruit();
-							
-							Vector3 newLocation = (rh.collider.gameObject.transform.position - ray.origin) * 1.2f + ray.origin;
-		                    Vector3 position = new Vector3(newLocation.x,newLocation.y,6.0f);
 						}      
 					}
 	                

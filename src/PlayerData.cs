@@ -204,15 +204,12 @@ public class PlayerData : MonoBehaviour
 	
 	public int GetLevelsUnlocked()
 	{
-		int numLevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked");
-			
-		return numLevelsUnlocked;
+		return PlayerPrefs.GetInt("LevelsUnlocked");
 	}
 	
 	public int GetLevel()
 	{	
-		int level = PlayerPrefs.GetInt("LevelToPlay");
-		return level;
+		return PlayerPrefs.GetInt("LevelToPlay");
 	}
 	
 	public void SetLevel(int level) 

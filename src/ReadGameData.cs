@@ -13,7 +13,7 @@ public class ReadGameData : MonoBehaviour
 		xmlDocument.XmlResolver = null;
 		
 		// Throws if XML/LevelData is missing from Resources, as DocTxt is null.
-		TextAsset DocTxt = (TextAsset)Resources.Load("XML/LevelData") as TextAsset;
+		TextAsset DocTxt = Resources.Load("XML/LevelData") as TextAsset;
 		xmlDocument.LoadXml(DocTxt.text);
 	}
 	

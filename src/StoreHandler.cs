@@ -54,8 +54,7 @@ public class StoreHandler : MonoBehaviour
 			// Only the button named after the saved knife is shown active.
 			if(!selectedKnife.Equals(obj.name))
 			{	
-				Button3D _button = obj.GetComponent<Button3D>();
-				_button.ChangeToOffTexture();
+				obj.GetComponent<Button3D>().ChangeToOffTexture();
 			}
 			else if(selectedKnife.Equals(obj.name)) 
 			{

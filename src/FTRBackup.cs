@@ -26,7 +26,7 @@ public class FTRBackup : MonoBehaviour {
 		refLeftX = offsetZ * -topX;
 		refLeftY = offsetZ * topY;
 		
-		float aspectRatio = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		// Half-width at the real aspect; e.g. 16:9 against 4:3 gives screenWidth/topX of about
 		// 1.33.
 		float screenWidth = topY * aspectRatio;

@@ -31,7 +31,7 @@ public class FitToResolution : MonoBehaviour {
 		refLeftX = offsetZ * -topX;
 		refLeftY = offsetZ * topY;
 		
-		float aspectRatio = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/Screen.height;
 		float screenWidth = topY * aspectRatio;
 		Vector3 scale =  transform.localScale;
 		Vector3 pos = transform.position;
